@@ -56,6 +56,7 @@ public class GameManager : MonoBehaviour {
         Debug.Log("Enemies on screen : " + enemy_number_on_screen);
         high_score_text.text = PlayerPrefs.GetInt("Highscore", 0).ToString(); ;
         just_score_text.text = score.ToString();
+        updating_score.text = score.ToString();
 
 
         if (score > PlayerPrefs.GetInt("Highscore", 0)) {
