@@ -17,7 +17,7 @@ namespace UnityEngine {
         // A prefab: an object outside the scene, that only Instantiate brings in.
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
-        // One frame: Start and Update, animators, coroutines, invokes, trigger messages, due destroys, then a scene load.
+        // One frame, in Unity's order: Start, trigger messages, Update, animators, coroutines, invokes, due destroys, then a scene load.
         public static void Step(float seconds) {
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
@@ -29,6 +29,7 @@ namespace UnityEngine {
                     send(b, "Start");
                 }
             }
+            triggers();
             foreach (MonoBehaviour b in behaviours) {
                 if (runs(b)) send(b, "Update");
             }
@@ -41,7 +42,6 @@ namespace UnityEngine {
                 invokes.Remove(i);
                 if (!i.owner.destroyed) send(i.owner, i.method);
             }
-            triggers();
             foreach (var d in dying.Where(d => d.Value <= Time.time).ToList()) {
                 dying.Remove(d.Key);
                 kill(d.Key);
