@@ -73,6 +73,7 @@ public static class Game {
         hitbox.enabled = true;
         run(Settings.hitbox_time);
         hitbox.enabled = false;
+        run(0f);
     }
 
     static void hear(string message) {

@@ -48,6 +48,8 @@ public static class Scenes {
         place("ground", 0f, Settings.body_y - 2f).AddComponent<BoxCollider2D>().size = new Vector2(200f, 2f);
 
         GameObject blood = Engine.Prefab("blood"), flame = Engine.Prefab("life_flame"), ball = Engine.Prefab("electric_ball");
+        flame.tag = "life_flame";
+        ball.tag = "electric_ball";
         flame.AddComponent<life_increaser>();
         trigger(flame, 0.5f);
         GameObject[] enemies = Enumerable.Range(1, 5).Select(kind => enemy(kind, blood, flame, ball)).ToArray();
