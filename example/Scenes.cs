@@ -54,8 +54,9 @@ public static class Scenes {
         trigger(flame, 0.5f);
         GameObject[] enemies = Enumerable.Range(1, 5).Select(kind => enemy(kind, blood, flame, ball)).ToArray();
         GameObject spawner = place("spawner", Settings.spawner_x, Settings.body_y, tag: "Spawner");
-        spawner.AddComponent<Spawner>().enemies = enemies;
-        spawner.GetComponent<Spawner>().spawn_time = Settings.spawn_time;
+        Spawner spawning = spawner.AddComponent<Spawner>();
+        spawning.enemies = enemies;
+        spawning.spawn_time = Settings.spawn_time;
         Object.Instantiate(enemies[0], new Vector3(Settings.first_enemy_x, Settings.body_y, 0f), Quaternion.identity);
 
         left_arrow = place("left_arrow", -7f, -4f).AddComponent<go_left>();

@@ -47,9 +47,9 @@ namespace UnityEngine {
             float nearest = float.MaxValue;
             foreach (Collider2D c in Engine.live<Collider2D>()) {
                 if (!c.enabled) continue;
-                Vector2 centre = c.transform.position;
+                Vector2 centre = c.transform.position, half = c.half_size;
                 float[] from = { origin.x, origin.y }, way = { direction.x, direction.y };
-                float[] low = { centre.x - c.half_size.x, centre.y - c.half_size.y }, high = { centre.x + c.half_size.x, centre.y + c.half_size.y };
+                float[] low = { centre.x - half.x, centre.y - half.y }, high = { centre.x + half.x, centre.y + half.y };
                 float enter = 0f, leave = distance;
                 for (int axis = 0; axis < 2; axis++) {
                     if (way[axis] == 0f) {
