@@ -134,6 +134,18 @@ public class JobTests : Play {
             Assert.True(enemy == null);
             Assert.True(kind != 5 || log.Count(l => l == "sound: enemy_5_spike_sound_clip") == 1);
         }
+        //a flame landing on an enemy while the player attacks far off does not hurt it; past the ground's edge, where its ray meets nothing, an enemy still chases
+        Game.Begin();
+        log.Clear();
+        for (int kind = 1; kind <= 5; kind++) {
+            spawn(kind, 8f + 2f * kind);
+            place(life_flame, 8f + 2f * kind, -2.25f);
+        }
+        run("attack slash");
+        Assert.DoesNotContain("Damage taken", log);
+        GameObject[] past_the_edge = { spawn(1, 103f), spawn(2, 106f), spawn(3, 109f) };
+        run("wait 0.5");
+        for (int i = 0; i < 3; i++) Assert.True(past_the_edge[i].transform.position.x < 102.8f + 3f * i);
     }
 
     [Fact]

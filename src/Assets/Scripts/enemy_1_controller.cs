@@ -106,7 +106,7 @@ public class enemy_1_controller : enemy_basics
             }
             if (Vector2.Distance(enemyCorrectPosition.position, target.position) > max_distance && dead == false)//if distance is greater than max distance the enemy will move towards the player
             {
-                if (groundInfo.collider.CompareTag("Enemy") == false)
+                if (groundInfo.collider == null || groundInfo.collider.CompareTag("Enemy") == false)
                 {
                     if (!anim.GetCurrentAnimatorStateInfo(0).IsName("enemy_1_attacking"))
                     {
@@ -236,7 +236,7 @@ public class enemy_1_controller : enemy_basics
             AudioSource.Play();
             player.GetComponent<player_controller>().take_damage(2);
         }
-        if (circle_collider_of_player.enabled)
+        if (circle_collider_of_player.enabled && col == circle_collider_of_player)
         {
             Enemy1TakeDamage(5);
             if (player_anim.GetCurrentAnimatorStateInfo(0).IsName("special_move_2"))

@@ -109,7 +109,7 @@ public class enemy_2_controller : enemy_basics
             }
             if (Vector2.Distance(enemyCorrectPosition.position, target.position) > max_distance && dead == false)//if distance is greater than max distance the enemy will move towards the player
             {
-                if (groundInfo.collider.CompareTag("Enemy") == false)
+                if (groundInfo.collider == null || groundInfo.collider.CompareTag("Enemy") == false)
                 {
                     if (!anim.GetCurrentAnimatorStateInfo(0).IsName("enemy_2_attacking"))
                     {
@@ -240,7 +240,7 @@ public class enemy_2_controller : enemy_basics
             player.GetComponent<player_controller>().take_damage(4);
 
         }
-        if (circle_collider_of_player.enabled)
+        if (circle_collider_of_player.enabled && col == circle_collider_of_player)
         {
             Enemy2TakeDamage(5);
             if(player_anim.GetCurrentAnimatorStateInfo(0).IsName("special_move_2"))

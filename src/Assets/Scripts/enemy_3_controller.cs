@@ -105,7 +105,7 @@ public class enemy_3_controller : enemy_basics
             }
             if (Vector2.Distance(enemyCorrectPosition.position, target.position) > max_distance && dead == false)//if distance is greater than max distance the enemy will move towards the player
             {
-                if (groundInfo.collider.CompareTag("Enemy") == false)
+                if (groundInfo.collider == null || groundInfo.collider.CompareTag("Enemy") == false)
                 {
                     if (!anim.GetCurrentAnimatorStateInfo(0).IsName("enemy_3_attacking"))
                     {
@@ -233,7 +233,7 @@ public class enemy_3_controller : enemy_basics
             AudioSource.clip = taking_hit_sound;
             AudioSource.Play();
         }
-        if (circle_collider_of_player.enabled)
+        if (circle_collider_of_player.enabled && col == circle_collider_of_player)
         {
             Enemy3TakeDamage(5);
             if (player_anim.GetCurrentAnimatorStateInfo(0).IsName("special_move_2"))

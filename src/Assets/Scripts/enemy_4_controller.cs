@@ -174,7 +174,7 @@ public class enemy_4_controller : enemy_basics {
             AudioSource.Play();
             player.GetComponent<player_controller>().take_damage(2);
         }
-        if (circle_collider_of_player.enabled == true) {
+        if (circle_collider_of_player.enabled == true && col == circle_collider_of_player) {
             Enemy4TakeDamage(5);
 
             if (player_anim.GetCurrentAnimatorStateInfo(0).IsName("special_move_2")) {
