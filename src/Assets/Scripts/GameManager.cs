@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour {
 
     void Start() {
         ad_played = false;
-        AudioSource = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Transform>().GetComponent<AudioSource>();
+        AudioSource = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<AudioSource>();
         score = 0;
         enemy_number_on_screen = 1;
         spawner_deactivated = false;
@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour {
     // Update is called once per frame
     void Update() {
         Debug.Log("Enemies on screen : " + enemy_number_on_screen);
-        high_score_text.text = PlayerPrefs.GetInt("Highscore", 0).ToString(); ;
+        high_score_text.text = PlayerPrefs.GetInt("Highscore", 0).ToString();
         just_score_text.text = score.ToString();
         updating_score.text = score.ToString();
 
@@ -66,7 +66,7 @@ public class GameManager : MonoBehaviour {
             if (enemy_number_on_screen <= 5) {
                 this.Spawner.SetActive(true);
                 if (spawner_deactivated) {
-                    GameObject.FindGameObjectWithTag("Spawner").GetComponent<Transform>().GetComponent<Spawner>().coroutine_started = false;
+                    GameObject.FindGameObjectWithTag("Spawner").GetComponent<Spawner>().coroutine_started = false;
                     spawner_deactivated = false;
                 }
             } else if (enemy_number_on_screen > 6) {
@@ -161,8 +161,7 @@ public class GameManager : MonoBehaviour {
             yield return null;
         }
 
-        ShowAdPlacementContent ad = null;
-        ad = Monetization.GetPlacementContent(video_ad) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(video_ad) as ShowAdPlacementContent;
 
         if (ad != null) {
             ad.Show();
